@@ -21,7 +21,7 @@ static string Run(string[] words)
 	switch (words.FirstOrDefault())
 	{
 		case "frames" when words.Length == 2 && int.TryParse(words[1], out int count):
-			for (int i = 0; i < count && !Application.hasQuit; i++)
+			for (int i = 0; i < count; i++)
 			{
 				PlayerLoop.Frame();
 			}
