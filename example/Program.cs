@@ -110,13 +110,9 @@ public static class Scenes
 	{
 		var body = new GameObject(name) { tag = tag };
 		body.transform.position = position;
-		body.AddComponent<Rigidbody>().drag = tag == "Enemy" ? 2 : 0;
+		body.AddComponent<Rigidbody>();
 		body.AddComponent<AudioSource>();
 		body.AddComponent<Collider>();
-		if (tag == "Enemy")
-		{
-			body.AddComponent<NavMeshAgent>();
-		}
 		return body;
 	}
 
@@ -137,6 +133,8 @@ public static class Scenes
 
 	static void Bridesmaid(Bridesmaid bridesmaid)
 	{
+		bridesmaid.GetComponent<Rigidbody>().drag = 2;
+		bridesmaid.gameObject.AddComponent<NavMeshAgent>();
 		bridesmaid._POW = Clip("POW");
 		bridesmaid._laughSound = Clip("BridesmaidLaugh");
 	}
