@@ -101,7 +101,10 @@ public class Player : MonoBehaviour
 	void OrientSelf()
 	{
 		_orientationRay = _myCamera.ScreenPointToRay(Input.mousePosition);
-		Physics.Raycast(_orientationRay, out _orientationRayHit, Mathf.Infinity, _orientationRayMask);
+		if (Physics.Raycast(_orientationRay, out RaycastHit hit, Mathf.Infinity, _orientationRayMask))
+		{
+			_orientationRayHit = hit;
+		}
 		// The target's height is dropped only from the player's side; if the ray hits nothing, the
 		// last hit point is reused.
 		_orientationRotation = Quaternion.LookRotation(_orientationRayHit.point - new Vector3(transform.position.x, 0, transform.position.z));

@@ -2,7 +2,6 @@
 // host's controls. The math is handed on to System.Numerics, whose rotation order matches.
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using N = System.Numerics;
 
 namespace UnityEngine
@@ -123,14 +122,14 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		// The floor, the plane y = 0 on the first layer, is all a ray can hit; a miss leaves
-		// hitInfo as it was.
+		// The floor, the plane y = 0 on the first layer, is all a ray can hit; a miss clears
+		// hitInfo, as in the engine.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			float distance = -ray.origin.y / ray.direction.y;
 			if ((layerMask & 1) == 0 || !(distance >= 0 && distance <= maxDistance))
 			{
-				Unsafe.SkipInit(out hitInfo);
+				hitInfo = default;
 				return false;
 			}
 			hitInfo = new RaycastHit { point = ray.origin + ray.direction * distance };
