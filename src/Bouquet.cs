@@ -28,7 +28,7 @@ public class Bouquet : MonoBehaviour
 	#region Public Functions
 	public void Launch(Vector3 _targetPosition)
 	{
-		// Frame count is a quarter of the distance floored, plus two more frames in Flight; e.g.
+		// Frame count is half the distance floored, plus two more frames in Flight; e.g.
 		// 9.5 units away gives 4, so 6 lerp frames before snapping.
 		StartCoroutine(Flight(Mathf.FloorToInt(Vector3.Distance(transform.position, _targetPosition) / 2.0f), _targetPosition));
 		// The bouquet destroys itself after 3 seconds unless a bridesmaid reaches it first, which
